@@ -1,0 +1,97 @@
+using UnityEngine;
+
+public class destinationPoint : MonoBehaviour {
+
+	public static destinationPoint instance;
+    public GameObject t;
+
+
+    public GameObject game_manager;
+    public bool isTriggered;
+
+	// Use this for initialization
+	void Start () {
+	
+		if(instance == null)
+		{
+			instance = this;
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+      
+	}
+
+	/// <summary>
+	/// Freezes the truck and checks again after 2 seconds; OnTriggerExit clears isTriggered, so a
+	/// player who leaves in time gets no reward.
+	/// </summary>
+	void OnTriggerEnter(Collider other)
+	{
+		if(other.gameObject.tag == "Player")
+        {
+            isTriggered = true;
+
+            RCCCarControllerV2.instance.rigid.isKinematic = true;
+
+            Invoke("LevelComplete", 2f);
+        }
+	
+	}
+
+    void OnTriggerExit(Collider other)
+    {
+        isTriggered = false;
+
+    }
+    void LevelComplete()
+	{
+        if (isTriggered == true)
+        {
+            // A level that runs out of time pays nothing, even if the player is still inside.
+            if (t.GetComponent<Timer>().RemainingTime > 0)
+            {
+                int cash = PlayerPrefs.GetInt("cash");
+
+                // These names start with a capital L, while game_Manager compares lowercase level
+                // names; scene names must match exactly or no cash is added.
+                if (Application.loadedLevelName == "Level1")
+                {
+                    PlayerPrefs.SetInt("cash", cash + 1000);
+                }
+                else if (Application.loadedLevelName == "Level2")
+                {
+                    PlayerPrefs.SetInt("cash", cash + 2000);
+                }
+                else if (Application.loadedLevelName == "Level3")
+                {
+                    PlayerPrefs.SetInt("cash", cash + 2500);
+                }
+                else if (Application.loadedLevelName == "Level4")
+                {
+                    PlayerPrefs.SetInt("cash", cash + 3000);
+                }
+                else if (Application.loadedLevelName == "Level5")
+                {
+                    PlayerPrefs.SetInt("cash", cash + 4000);
+                }
+                else if (Application.loadedLevelName == "Level6")
+                {
+                    PlayerPrefs.SetInt("cash", cash + 5000);
+                }
+                else if (Application.loadedLevelName == "Level7")
+                {
+                    PlayerPrefs.SetInt("cash", cash + 6500);
+                }
+                else if (Application.loadedLevelName == "Level8")
+                {
+                    PlayerPrefs.SetInt("cash", cash + 8000);
+                }
+
+                game_manager.GetComponent<game_Manager>().LevelComplete();
+
+            }
+        }
+    }
+}
