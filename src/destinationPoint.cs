@@ -54,37 +54,35 @@ public class destinationPoint : MonoBehaviour {
             {
                 int cash = PlayerPrefs.GetInt("cash");
 
-                // These names start with a capital L, while game_Manager compares lowercase level
-                // names; scene names must match exactly or no cash is added.
-                if (Application.loadedLevelName == "Level1")
+                if (Application.loadedLevelName == "level1")
                 {
                     PlayerPrefs.SetInt("cash", cash + 1000);
                 }
-                else if (Application.loadedLevelName == "Level2")
+                else if (Application.loadedLevelName == "level2")
                 {
                     PlayerPrefs.SetInt("cash", cash + 2000);
                 }
-                else if (Application.loadedLevelName == "Level3")
+                else if (Application.loadedLevelName == "level3")
                 {
                     PlayerPrefs.SetInt("cash", cash + 2500);
                 }
-                else if (Application.loadedLevelName == "Level4")
+                else if (Application.loadedLevelName == "level4")
                 {
                     PlayerPrefs.SetInt("cash", cash + 3000);
                 }
-                else if (Application.loadedLevelName == "Level5")
+                else if (Application.loadedLevelName == "level5")
                 {
                     PlayerPrefs.SetInt("cash", cash + 4000);
                 }
-                else if (Application.loadedLevelName == "Level6")
+                else if (Application.loadedLevelName == "level6")
                 {
                     PlayerPrefs.SetInt("cash", cash + 5000);
                 }
-                else if (Application.loadedLevelName == "Level7")
+                else if (Application.loadedLevelName == "level7")
                 {
                     PlayerPrefs.SetInt("cash", cash + 6500);
                 }
-                else if (Application.loadedLevelName == "Level8")
+                else if (Application.loadedLevelName == "level8")
                 {
                     PlayerPrefs.SetInt("cash", cash + 8000);
                 }
