@@ -69,6 +69,15 @@ public class JobTests
         return radians * 180 / MathF.PI;
     }
 
+    /// <summary>A dialog that freezes the game is open over its screen, with the banner, or closed.</summary>
+    static void AssertDialog(string dialog, string screen, bool open)
+    {
+        Assert.Equal(open, Shows(dialog));
+        Assert.Equal(!open, Shows(screen));
+        Assert.Equal(open ? 0 : 1, Time.timeScale);
+        Assert.Equal(open, AdsManager.Instance.bannerShown);
+    }
+
     /// <summary>Starts the level, passes the checkpoint and loads the cargo.</summary>
     static void ReachDestination(string level)
     {
@@ -91,22 +100,11 @@ public class JobTests
     {
         Start("MainMenu");
         Run("click Setting");
-        Assert.True(Shows("settingDialog"));
-        Assert.False(Shows("mainmenu"));
-        Assert.Equal(0, Time.timeScale);
-        Assert.True(AdsManager.Instance.bannerShown);
-
+        AssertDialog("settingDialog", "mainmenu", true);
         Run("click SettingBack");
-        Assert.False(Shows("settingDialog"));
-        Assert.True(Shows("mainmenu"));
-        Assert.Equal(1, Time.timeScale);
-        Assert.False(AdsManager.Instance.bannerShown);
-
+        AssertDialog("settingDialog", "mainmenu", false);
         Run("click Setting", "key escape");
-        Assert.False(Shows("settingDialog"));
-        Assert.True(Shows("mainmenu"));
-        Assert.Equal(1, Time.timeScale);
-        Assert.False(AdsManager.Instance.bannerShown);
+        AssertDialog("settingDialog", "mainmenu", false);
     }
 
     [Fact]
@@ -260,22 +258,13 @@ public class JobTests
         Assert.Equal(1, Time.timeScale);
 
         Run("click levelDescriptionOK", "key escape");
-        Assert.True(Shows("pauseDialog"));
-        Assert.False(Shows("mainCanvas"));
-        Assert.Equal(0, Time.timeScale);
-        Assert.True(AdsManager.Instance.bannerShown);
-
+        AssertDialog("pauseDialog", "mainCanvas", true);
         Run("key escape");
-        Assert.False(Shows("pauseDialog"));
-        Assert.True(Shows("mainCanvas"));
-        Assert.Equal(1, Time.timeScale);
-        Assert.False(AdsManager.Instance.bannerShown);
-
+        AssertDialog("pauseDialog", "mainCanvas", false);
         Run("click Pause");
-        Assert.True(Shows("pauseDialog"));
+        AssertDialog("pauseDialog", "mainCanvas", true);
         Run("click Resume");
-        Assert.False(Shows("pauseDialog"));
-        Assert.Equal(1, Time.timeScale);
+        AssertDialog("pauseDialog", "mainCanvas", false);
     }
 
     [Fact]
