@@ -114,6 +114,7 @@ public static class Host
         if (terrain == null || pieces.Length == 0)
         {
             Console.WriteLine("No cargo with gravity on to drop");
+            return;
         }
         foreach (GameObject piece in pieces)
         {

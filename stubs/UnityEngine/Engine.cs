@@ -86,8 +86,7 @@ namespace UnityEngine
 
         internal static void Request(string name)
         {
-            int index = scenes.FindIndex(s => s.name == name);
-            Request(index < 0 ? -1 : index);
+            Request(scenes.FindIndex(s => s.name == name));
         }
 
         static void Load()
