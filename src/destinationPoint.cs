@@ -42,7 +42,10 @@ public class destinationPoint : MonoBehaviour {
 
     void OnTriggerExit(Collider other)
     {
-        isTriggered = false;
+        if(other.gameObject.tag == "Player")
+        {
+            isTriggered = false;
+        }
 
     }
     void LevelComplete()

@@ -70,6 +70,7 @@ public class game_Manager : MonoBehaviour {
 
 
         islevelDiscription = true;
+        Time.timeScale = 0;
 
 		// Any scene name not listed leaves levelReward at 0.
 		if(Application.loadedLevelName == "level1")
@@ -129,11 +130,10 @@ public class game_Manager : MonoBehaviour {
     public void Pause()
     {
 		if (islevelDiscription == false) {
-			mainCanvas.SetActive (false);
-
 			// Pausing only works while time runs at 1, so a frozen pickup sequence or a finished
 			// level cannot be paused.
 			if (Time.timeScale == 1) {
+				mainCanvas.SetActive (false);
 				Time.timeScale = 0;
 
 				pauseDialog.SetActive (true);

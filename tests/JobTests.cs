@@ -237,6 +237,7 @@ public class JobTests
     {
         Start("level1");
         Assert.True(Shows("levelDescriptionPanel"));
+        Assert.Equal(0, Time.timeScale);
         Assert.False(Shows("GamePlayPanel"));
         Assert.False(Shows("timer"));
 
@@ -255,7 +256,7 @@ public class JobTests
         Start("level1");
         Run("key escape");
         Assert.False(Shows("pauseDialog"));
-        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(0, Time.timeScale);
 
         Run("click levelDescriptionOK", "key escape");
         AssertDialog("pauseDialog", "mainCanvas", true);
@@ -369,7 +370,10 @@ public class JobTests
         Assert.Equal(0, Time.timeScale);
 
         Host.Load("level3");
-        Run("click levelDescriptionOK", "enter Checkpoint", "enter Pickup", "wait 4.1", "enter Destination", "wait 2.1");
+        Run("click levelDescriptionOK", "enter Checkpoint", "enter Pickup", "wait 4.1", "enter Destination");
+        // A cargo piece leaving the destination does not take the truck out of it.
+        Find("Destination").SendMessage("OnTriggerExit", Script<Collider>("Cargo1"));
+        Run("wait 2.1");
         Assert.Equal(3500, PlayerPrefs.GetInt("cash"));
         bonus = (int)Script<Timer>("timer").RemainingTime * 50;
         Assert.Equal((bonus + 1200).ToString(), Text("levelCompletePanel.totalScore"));
@@ -429,7 +433,7 @@ public class JobTests
     {
         Start("level1");
         Transform sun = Find("Sun").transform;
-        Run("wait 10");
+        Run("click levelDescriptionOK", "wait 10");
         Assert.Equal(20, Degrees(2 * MathF.Atan2(sun.rotation.x, sun.rotation.w)), 1);
         Script<dayNight>("Sun").CurrentRotationx = 90;
         Run("wait 5");
