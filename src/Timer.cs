@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class Timer : MonoBehaviour {
 	float elapsed;
 
-    float t;
+    float startTime;
 
 	public float gameTime;
     public float RemainingTime;
@@ -21,14 +21,14 @@ public class Timer : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         fail = false;
-		t = Time.time;
+		startTime = Time.time;
             
     }
 
 	void LateUpdate ()
 	{
 		// Uses Time.time, so a pause with timeScale 0 also stops the countdown.
-		elapsed = Time.time - t;
+		elapsed = Time.time - startTime;
 		RemainingTime = gameTime - elapsed;
 
         // Turns on the warning animation under ten seconds left.
