@@ -84,9 +84,9 @@ public class levelSelection : MonoBehaviour {
     /// The name passed from the button must match a scene name; level1 is always playable, and any
     /// other name keeps the buttons as they were.
     /// </summary>
-    public void SelectScene(string nam)
+    public void SelectScene(string levelName)
     {
-        CurrentLevel = nam;
+        CurrentLevel = levelName;
 
         if(CurrentLevel == "level1")
         {
