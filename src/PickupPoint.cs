@@ -149,7 +149,7 @@ public class PickupPoint : MonoBehaviour
 
             DirectionalArrow.GetComponent<ArrowLookAt>().updateTarget();
 
-            currentPoint.gameObject.SetActive(false);
+            currentPoint.SetActive(false);
 
             objectsToUnload.SetActive(false);
             loadedObjects.SetActive(true);
