@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, each played through the host's scenes and commands, then
+/// One test a job of the game, each played through the host's scenes and commands, then
 /// the rules those jobs rest on, beside their job.
 /// </summary>
 public class JobTests
@@ -78,6 +78,18 @@ public class JobTests
         Assert.Equal(open, AdsManager.Instance.bannerShown);
     }
 
+    /// <summary>
+    /// The shown time bonus: 50 a whole second left, read in the frame before the timer's last
+    /// update, so up to one frame (0.1 s) more than the time left now.
+    /// </summary>
+    static int TimeBonus()
+    {
+        int bonus = int.Parse(Text("levelCompletePanel.timeBonus"));
+        float left = Script<Timer>("timer").RemainingTime;
+        Assert.InRange(bonus, (int)left * 50, (int)(left + 0.15f) * 50);
+        return bonus;
+    }
+
     /// <summary>Starts the level, passes the checkpoint and loads the cargo.</summary>
     static void ReachDestination(string level)
     {
@@ -88,7 +100,7 @@ public class JobTests
     // Main menu
 
     [Fact]
-    public void J1_Play_loads_level_selection()
+    public void Play_loads_level_selection()
     {
         Start("MainMenu");
         Run("click Play");
@@ -96,7 +108,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_Settings_open_freeze_time_and_close_by_back_or_escape()
+    public void Settings_open_freeze_time_and_close_by_back_or_escape()
     {
         Start("MainMenu");
         Run("click Setting");
@@ -108,7 +120,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_Quit_dialog_opens_by_exit_or_escape_closes_and_quits()
+    public void Quit_dialog_opens_by_exit_or_escape_closes_and_quits()
     {
         Start("MainMenu");
         Run("key escape");
@@ -133,7 +145,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_Share_hands_on_the_store_address_and_More_opens_the_developer_page()
+    public void Share_hands_on_the_store_address_and_More_opens_the_developer_page()
     {
         Start("MainMenu");
         string output = Output("click Share", "click More");
@@ -142,7 +154,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_First_run_saves_on_and_the_buttons_flip_music_and_sound()
+    public void First_run_saves_on_and_the_buttons_flip_music_and_sound()
     {
         Start("MainMenu");
         Assert.Equal("ON", PlayerPrefs.GetString("MusicStatus"));
@@ -162,7 +174,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_Saved_settings_mute_the_music_and_sound_sources_on_scene_start()
+    public void Saved_settings_mute_the_music_and_sound_sources_on_scene_start()
     {
         Start("MainMenu");
         Run("click MusicChange", "click Play");
@@ -179,7 +191,7 @@ public class JobTests
     // Level selection
 
     [Fact]
-    public void J7_An_unlocked_level_shows_next_and_glows()
+    public void An_unlocked_level_shows_next_and_glows()
     {
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetInt("level3", 1);
@@ -192,7 +204,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_A_locked_level_shows_locked_and_hides_next()
+    public void A_locked_level_shows_locked_and_hides_next()
     {
         Start("LevelSelection");
         Run("click SelectScene level1");
@@ -204,7 +216,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_Loading_shows_the_ad_at_two_seconds_and_the_level_at_four()
+    public void Loading_shows_the_ad_at_two_seconds_and_the_level_at_four()
     {
         Start("LevelSelection");
         Run("click SelectScene level1", "click DisplayLoading");
@@ -220,7 +232,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_Back_or_escape_returns_to_the_main_menu()
+    public void Back_or_escape_returns_to_the_main_menu()
     {
         Start("LevelSelection");
         Run("click Back");
@@ -233,7 +245,7 @@ public class JobTests
     // A level
 
     [Fact]
-    public void J10_The_description_shows_first_and_OK_starts_the_level()
+    public void The_description_shows_first_and_OK_starts_the_level()
     {
         Start("level1");
         Assert.True(Shows("levelDescriptionPanel"));
@@ -251,7 +263,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_Pause_by_button_or_escape_and_resume()
+    public void Pause_by_button_or_escape_and_resume()
     {
         Start("level1");
         Run("key escape");
@@ -269,7 +281,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_The_countdown_warns_under_ten_seconds_and_fails_the_level_at_zero()
+    public void The_countdown_warns_under_ten_seconds_and_fails_the_level_at_zero()
     {
         Start("level1");
         PlayerPrefs.SetInt("highestScore", 777);
@@ -294,7 +306,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_A_checkpoint_shows_the_next_point_and_the_arrow_turns_to_it()
+    public void A_checkpoint_shows_the_next_point_and_the_arrow_turns_to_it()
     {
         Start("level1");
         Run("click levelDescriptionOK");
@@ -307,7 +319,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_The_pickup_blacks_out_swaps_the_cargo_and_resets_the_fade_camera()
+    public void The_pickup_blacks_out_swaps_the_cargo_and_resets_the_fade_camera()
     {
         Start("level1");
         Run("click levelDescriptionOK", "wait 1");
@@ -340,7 +352,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_Cargo_gets_gravity_and_a_dropped_piece_is_counted_lost()
+    public void Cargo_gets_gravity_and_a_dropped_piece_is_counted_lost()
     {
         ReachDestination("level1");
         Run("wait 0.3");
@@ -355,14 +367,13 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_A_delivery_pays_cash_and_completes_the_level()
+    public void A_delivery_pays_cash_and_completes_the_level()
     {
         ReachDestination("level1");
         Run("wait 0.6", "drop 1", "enter Destination", "wait 2.1");
         Assert.Equal(1000, PlayerPrefs.GetInt("cash"));
         Assert.True(Shows("levelCompletePanel"));
-        int bonus = (int)Script<Timer>("timer").RemainingTime * 50;
-        Assert.Equal(bonus.ToString(), Text("levelCompletePanel.timeBonus"));
+        int bonus = TimeBonus();
         Assert.Equal("1", Text("levelCompletePanel.itemsLost"));
         Assert.Equal((bonus - 50 + 500).ToString(), Text("levelCompletePanel.totalScore"));
         Assert.Equal(bonus - 50 + 500, PlayerPrefs.GetInt("highestScore"));
@@ -375,13 +386,13 @@ public class JobTests
         Find("Destination").SendMessage("OnTriggerExit", Script<Collider>("Cargo1"));
         Run("wait 2.1");
         Assert.Equal(3500, PlayerPrefs.GetInt("cash"));
-        bonus = (int)Script<Timer>("timer").RemainingTime * 50;
+        bonus = TimeBonus();
         Assert.Equal((bonus + 1200).ToString(), Text("levelCompletePanel.totalScore"));
         Assert.Equal(1, PlayerPrefs.GetInt("level4"));
     }
 
     [Fact]
-    public void J16_Leaving_within_two_seconds_gives_nothing()
+    public void Leaving_within_two_seconds_gives_nothing()
     {
         ReachDestination("level1");
         Run("enter Destination", "wait 1", "exit Destination", "wait 1.5");
@@ -390,7 +401,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_Arriving_after_the_time_ran_out_gives_nothing()
+    public void Arriving_after_the_time_ran_out_gives_nothing()
     {
         ReachDestination("level1");
         Run("wait 120", "enter Destination", "wait 2.1");
@@ -400,7 +411,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_A_lower_total_keeps_the_highest_score()
+    public void A_lower_total_keeps_the_highest_score()
     {
         ReachDestination("level1");
         PlayerPrefs.SetInt("highestScore", 99999);
@@ -410,7 +421,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_Home_reload_and_next_load_their_scenes_and_hide_the_banner()
+    public void Home_reload_and_next_load_their_scenes_and_hide_the_banner()
     {
         Start("level2");
         Run("click levelDescriptionOK", "click Pause", "click Reload");
@@ -429,7 +440,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J18_The_sun_turns_at_its_speed_and_the_lights_switch()
+    public void The_sun_turns_at_its_speed_and_the_lights_switch()
     {
         Start("level1");
         Transform sun = Find("Sun").transform;
